@@ -238,6 +238,7 @@ public class shooterGameController : MonoBehaviour
 			} else {
 				graphicControlSlider.value = 1f;
 			}
+			graphicControlSliderValue = graphicControlSlider.value;
 
 			// Freezes physics and scaled-time code while paused. Case 2 of pauseMenu sets it back
 			// to 1.
@@ -254,10 +255,9 @@ public class shooterGameController : MonoBehaviour
 
 			StartCoroutine (showProgress ());
 
-			// Uses the last slider value from graphicsControlFunction. If the slider was never
-			// moved this pause, the value is 0, so the level saved here falls to 0. The thresholds
-			// map the slider as: above 0.7 is level 2, above 0.3 is level 1, anything else is
-			// level 0.
+			// Uses the slider value that pauseGame set or that graphicsControlFunction took from
+			// the player. The thresholds map the slider as: above 0.7 is level 2, above 0.3 is
+			// level 1, anything else is level 0.
 			if (graphicControlSliderValue > 0.7f) {
 				QualitySettings.SetQualityLevel (2);
 				PlayerPrefs.SetInt ("graphicsValue", 2);
@@ -435,8 +435,9 @@ public class shooterGameController : MonoBehaviour
 			}
 			else {
 				NoInternetConnection.SetActive (true);
-				// Hides the no-connection notice after 2 seconds through Off.
-				Invoke ("Off", 2);
+				// Hides the no-connection notice after 2 seconds of real time through Off, as the
+				// clear has stopped scaled time.
+				StartCoroutine (Off ());
 			}
 			break;
 		case 4:
@@ -449,7 +450,8 @@ public class shooterGameController : MonoBehaviour
 			break;
 		}
 	}
-	void Off(){
+	IEnumerator Off(){
+		yield return new WaitForSecondsRealtime (2);
 		NoInternetConnection.SetActive (false);
 	}
 
@@ -460,8 +462,8 @@ public class shooterGameController : MonoBehaviour
 		if (rewardValue != 0) {
 			PlayerPrefs.SetInt ("swordBought" + rewardValue, 1);
 			PlayerPrefs.SetInt ("swordSelected", rewardValue);
-			// This sets cash to 500 outright; it does not add to it.
-			PlayerPrefs.SetInt ("cash",500);
+			// Adds 500 to the saved cash, as the other rewards add to it.
+			PlayerPrefs.SetInt ("cash",PlayerPrefs.GetInt ("cash") + 500);
 			levelClearScoreText.text = PlayerPrefs.GetInt ("cash").ToString ();
 		}
 		levelClearRewardPanel.SetActive (false);
@@ -613,15 +615,18 @@ public class shooterGameController : MonoBehaviour
 	public void regeneratePlayerReward()
 	{
 		print ("regenerating player");
+		currentState = GameState.isGamePlay;
 		player.GetComponent<vThirdPersonController>().currentHealth = 100f;
 		gameOverPanel.SetActive (false);
 		foreach (GameObject obj in objectsToBeDisabled) {
 			obj.SetActive (true);
 		}
 	
-		// Index 1 is hidden here whether or not the level is time limited, unlike the resume
-		// branch of pauseMenu.
-		objectsToBeDisabled [1].SetActive (false);
+		// Index 1 stays hidden unless the level is time limited, as in the resume branch of
+		// pauseMenu.
+		if (!levelControllerManager.isTimeLimited) {
+			objectsToBeDisabled [1].SetActive (false);
+		}
 		levelControllerManager.messagePanel.SetActive (false);
 
 		musicSource.clip = backgroundMusic;

@@ -158,8 +158,14 @@ namespace UnityEngine
 	public class WaitForSeconds : CustomYieldInstruction
 	{
 		readonly float until;
-		public WaitForSeconds (float seconds) { until = Time.time + seconds; }
-		public override bool keepWaiting { get { return Time.time < until; } }
+		public WaitForSeconds (float seconds) { until = now + seconds; }
+		protected virtual float now { get { return Time.time; } }
+		public override bool keepWaiting { get { return now < until; } }
+	}
+	public class WaitForSecondsRealtime : WaitForSeconds
+	{
+		public WaitForSecondsRealtime (float seconds) : base (seconds) { }
+		protected override float now { get { return Time.realtimeSinceStartup; } }
 	}
 
 	public class AsyncOperation
@@ -193,6 +199,7 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1f;
 		public static float time { get { return (float)Engine.scaledTime; } }
+		public static float realtimeSinceStartup { get { return (float)Engine.realTime; } }
 	}
 
 	public static class PlayerPrefs
@@ -259,13 +266,14 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
 		internal static readonly List<(MonoBehaviour owner, string methodName, float at)> invokes = new List<(MonoBehaviour, string, float)> ();
 		internal static AsyncOperation loading;
-		internal static double scaledTime;
+		internal static double scaledTime, realTime;
 		// Builds the scene that a load ends on, as the engine loads it from disk.
 		public static Action<int> sceneBuilder;
 
 		public static void Frame ()
 		{
 			scaledTime += Time.timeScale / 60.0;
+			realTime += 1 / 60.0;
 			foreach (MonoBehaviour m in Live ().Where (m => !m.awoken)) {
 				m.awoken = true;
 				m.Call ("Awake");
@@ -308,7 +316,7 @@ namespace UnityEngine
 			coroutines.Clear ();
 			invokes.Clear ();
 			loading = null;
-			scaledTime = 0;
+			scaledTime = realTime = 0;
 			PlayerPrefs.values.Clear ();
 			Time.timeScale = 1f;
 			AudioListener.volume = 1f;
