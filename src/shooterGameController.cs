@@ -627,6 +627,8 @@ public class shooterGameController : MonoBehaviour
 		if (!levelControllerManager.isTimeLimited) {
 			objectsToBeDisabled [1].SetActive (false);
 		}
+
+		joyStickButton.GetComponent<Image> ().enabled = true;
 		levelControllerManager.messagePanel.SetActive (false);
 
 		musicSource.clip = backgroundMusic;

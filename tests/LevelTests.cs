@@ -224,6 +224,7 @@ public class LevelTests
 		Assert.Equal (100f, c.player.GetComponent<vThirdPersonController> ().currentHealth);
 		Assert.False (c.gameOverPanel.activeSelf || Host.level.messagePanel.activeSelf);
 		Assert.Equal ("backgroundMusic", c.musicSource.clip.name);
+		Assert.True (c.joyStickButton.GetComponent<Image> ().enabled);
 		Run ("pauseGame");
 		Assert.Equal (GameState.isPause, c.currentState);
 		Run ("offline", "CallRegenerationAd");
