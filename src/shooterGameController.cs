@@ -685,17 +685,17 @@ public class shooterGameController : MonoBehaviour
 		t.Find ("UI/HUD/Hint2/Text").GetComponent<Text> ().text = "点击按钮可改变画质";
 		if (Application.loadedLevel < 9) {
 			
-			if((bool)t.Find ("UI/InGameMenu/enemiesLeft/EnemiesLeft")){
+			if(t.Find ("UI/InGameMenu/enemiesLeft/EnemiesLeft")){
 				t.Find ("UI/InGameMenu/enemiesLeft/EnemiesLeft").GetComponent<Text> ().text = "剩余目标 ";
 			}
-			if((bool)t.Find ("UI/InGameMenu/enemiesLeft/EnemiesLeft (1)")){
+			if(t.Find ("UI/InGameMenu/enemiesLeft/EnemiesLeft (1)")){
 				t.Find ("UI/InGameMenu/enemiesLeft/EnemiesLeft (1)").GetComponent<Text> ().text = "剩余目标 ";
 			}
 		}
-		if((bool)gameOverPanel.transform.Find ("GameOverInnerPanel/SkipThisLevel")){
+		if(gameOverPanel.transform.Find ("GameOverInnerPanel/SkipThisLevel")){
 			gameOverPanel.transform.Find ("GameOverInnerPanel/SkipThisLevel").gameObject.SetActive (false);
 		}
-		if((bool)gameOverPanel.transform.Find ("keepPlayingPanel")){
+		if(gameOverPanel.transform.Find ("keepPlayingPanel")){
 			gameOverPanel.transform.Find ("keepPlayingPanel").gameObject.SetActive (false);
 		}
 		pausePanel.transform.Find ("Image/PauseInnerPanel/PauseSettingsNew/GraphicsSlider/lowText").GetComponent<Text> ().text = "低";
